@@ -16,6 +16,8 @@ public class MenuSceneLogic : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
+        // The end screen and the pause leave time frozen when they load this scene.
+        Time.timeScale = 1;
         // Forces a known state at load, whatever panels were left active in the scene.
         BackToMenu();       
     }

@@ -117,6 +117,11 @@ public class PlayerController : MonoBehaviour {
             nbBullet += bulletsByCollect;
             updateBulletCounter();
         }
+        else if (collision.collider.tag == "Dot") {
+            // The tutorial's dot is taken away, so it is touched once.
+            Destroy(collision.collider.gameObject);
+            FindObjectOfType<Panel2Controller>().DotTouched();
+        }
 
     }
 }

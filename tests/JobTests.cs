@@ -346,5 +346,26 @@ public class JobTests
         Spawn(e => new EnemyBehaviour(e), 2.5f, 0);
         Do("frames 2", "click Back", "frames 2");
         Assert.NotNull(Find("StartPanel"));
+        Do("click Start", "click Next", "axis Horizontal 1", "frames 10");
+        Assert.Equal(4, At("Player").x, 1);
+    }
+
+    [Fact]
+    public void TheTutorialGoesFromTheDotToAShotThenPlays()
+    {
+        Do("click Start", "click Next", "frames 1");
+        Assert.Equal("Move to the dot using the arrow keys, ASDW or your joystick", Text("TutorialText"));
+
+        Do("axis Horizontal 1", "frames 40", "axis Horizontal 0");
+        Assert.Equal("Use your mouse to fire a medication", Text("TutorialText"));
+        Assert.Null(Find("Dot"));
+        Enemy enemy = Assert.Single(Object.FindObjectsOfType<Enemy>());
+
+        Do("mouse 780 420", "press Fire1", "frames 40");
+        Assert.Equal("Nice!", Text("TutorialText"));
+        Assert.False(enemy);
+
+        Do("click Play", "frames 1");
+        Assert.NotNull(Object.FindObjectOfType<GameLogic>());
     }
 }
