@@ -135,9 +135,10 @@ namespace UnityEngine
                 Camera cam = Camera.main;
                 if (cam == null || !gameObject.activeInHierarchy)
                     return false;
-                Vector3 c = cam.transform.position, p = transform.position;
-                return Mathf.Abs(p.x - c.x) < cam.orthographicSize * cam.aspect + size.x / 2
-                    && Mathf.Abs(p.y - c.y) < cam.orthographicSize + size.y / 2;
+                Vector3 c = cam.transform.position;
+                Bounds b = bounds;
+                return Mathf.Abs(b.center.x - c.x) < cam.orthographicSize * cam.aspect + b.size.x / 2
+                    && Mathf.Abs(b.center.y - c.y) < cam.orthographicSize + b.size.y / 2;
             }
         }
     }
@@ -151,7 +152,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public Dictionary<string, string> transitions = new Dictionary<string, string>();
-        public string state = "";
+        string state = "";
 
         public void SetTrigger(string name)
         {
@@ -181,13 +182,12 @@ namespace UnityEngine
         public string text;
     }
 
+    /// <summary>Nothing is drawn, so its alpha changes nothing.</summary>
     public class CanvasRenderer : Component
     {
-        float alpha = 1;
-
-        public void SetAlpha(float value) => alpha = value;
-
-        public float GetAlpha() => alpha;
+        public void SetAlpha(float alpha)
+        {
+        }
     }
 
     public enum TextAnchor

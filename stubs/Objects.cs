@@ -119,8 +119,6 @@ namespace UnityEngine
                 m.Call(methodName, value);
         }
 
-        public static GameObject Find(string name) => Active<Transform>().FirstOrDefault(t => t.name == name)?.gameObject;
-
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 
         public static GameObject[] FindGameObjectsWithTag(string tag) =>

@@ -30,7 +30,7 @@ public class JobTests
             Host.Run(line);
     }
 
-    static GameObject Find(string name) => GameObject.Find(name);
+    static GameObject Find(string name) => Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == name)?.gameObject;
     static string Text(string name) => Find(name).GetComponent<Text>().text;
     static string Ammo() => Find("AmmoCounter").GetComponent<TextMesh>().text;
     static Vector3 At(string name) => Find(name).transform.position;
