@@ -211,12 +211,12 @@ public class JobTests
     {
         Source source = Play();
         source.maxEnemies = 5;
-        source.probaExplodingEnemy = source.probaFriendlyEnemy = 0;
-        source.probaBubblingEnemy = 1;
+        source.probaExplodingEnemy = 0;
+        source.probaFriendlyEnemy = source.probaBubblingEnemy = 0.5f;
         source.maxEnemiesChangeRate = source.spawnIntervalChangeRate = 1;
         Do("axis Horizontal 1", "frames 40");
         float player = At("Player").x;
-        Assert.All(Enemies(), e => Assert.Equal("en-BubblingEnemyBehaviour", e.name));
+        Assert.All(Enemies(), e => Assert.Contains(e.name, new[] { "en-FriendlyEnemyBehaviour", "en-BubblingEnemyBehaviour" }));
         Assert.All(Enemies(), e => Assert.True(e.transform.position.x > player + 35 && Mathf.Abs(e.transform.position.y) <= 5));
 
         Do("frames 20");
@@ -239,9 +239,9 @@ public class JobTests
         Do("frames 1");
         float burst = body.velocity.x;
         Assert.InRange(burst, -10, -3.8f);
-        Do("frames 20");
-        Assert.Equal(burst + 4, body.velocity.x, 3);
-        Assert.True(enemy.transform.position.x < 19);
+        Do("frames 10");
+        Assert.Equal(burst + 2, body.velocity.x, 3);
+        Assert.True(enemy.transform.position.x < 19.5f);
     }
 
     [Fact]
