@@ -97,9 +97,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < circles.Count; j++)
                 {
                     CircleCollider2D a = circles[i], b = circles[j];
-                    if (a.gameObject == b.gameObject || ignored.Contains((a, b))
-                        || a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null
-                        || !a.Meets(b.transform.position, b.radius))
+                    if (a.gameObject == b.gameObject || !a.Meets(b.transform.position, b.radius) || ignored.Contains((a, b))
+                        || a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null)
                         continue;
                     now.Add((a, b));
                     if (touching.Contains((a, b)))
