@@ -57,7 +57,7 @@ public class PlayerController : MonoBehaviour {
         Vector3 tomouse = Input.mousePosition;
         tomouse.z = transform.position.z;
         Vector3 direction = Camera.main.ScreenToWorldPoint(tomouse);
-        transform.LookAt(new Vector3(tomouse.x, tomouse.y));
+        transform.LookAt(new Vector3(direction.x, direction.y));
         // Keeps only the z rotation, negated, so the sprite turns in the 2D plane.
         transform.eulerAngles = new Vector3(0, 0, -transform.eulerAngles.z);
 
