@@ -94,7 +94,7 @@ public class PlayerController : MonoBehaviour {
                     // Stick (0.3, 0.4) becomes (0.6, -0.8) times bulletSpeed.
                     float mforce = Mathf.Sqrt(bX*bX+bY*bY);
                     rb2dBullet.velocity = new Vector3(bX / mforce, -bY / mforce, 0)*bulletSpeed;
-                    bllt.transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(bY, bX) * Mathf.Rad2Deg);
+                    bllt.transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(-bY, bX) * Mathf.Rad2Deg);
                 }
 
                 // Stops a new bullet from hitting the shooter.
