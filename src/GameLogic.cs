@@ -135,7 +135,7 @@ public class GameLogic : GameLogicStub {
 		{
 			pausePanel.SetActive(false);
 			Time.timeScale = 1;
-			IsRunning = true;
+			IsRunning = !endAnimRunning;
 		}
 		else
 		{
