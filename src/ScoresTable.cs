@@ -32,20 +32,20 @@ public class ScoresTable : MonoBehaviour {
 
         for(int i = 0; i < scores.Length ; i ++)
         {
-            GameObject prig;
+            GameObject cell;
 
-            prig = GameObject.Instantiate(prefab, gameObject.transform);
-            prig.GetComponent<Text>().text = Utils.FormatTime(scores[i]);
+            cell = GameObject.Instantiate(prefab, gameObject.transform);
+            cell.GetComponent<Text>().text = Utils.FormatTime(scores[i]);
 
             // Each stat is "date#purged#total"; fewer fields would throw on the index below.
             string[] stat = stats[i].Split('#');
 
-            prig = GameObject.Instantiate(prefab, gameObject.transform);            
+            cell = GameObject.Instantiate(prefab, gameObject.transform);            
             // Shows stat fields 1 and 2 as purged/total.
-            prig.GetComponent<Text>().text =  string.Format("{0}/{1}", stat[1], stat[2]);
+            cell.GetComponent<Text>().text =  string.Format("{0}/{1}", stat[1], stat[2]);
 
-            prig = GameObject.Instantiate(prefab, gameObject.transform);
-            prig.GetComponent<Text>().text = stat[0];
+            cell = GameObject.Instantiate(prefab, gameObject.transform);
+            cell.GetComponent<Text>().text = stat[0];
         }
     }
 
@@ -60,20 +60,20 @@ public class ScoresTable : MonoBehaviour {
 
         for (int i = 0; i < scores.Length; i++)
         {
-            GameObject prig;
+            GameObject cell;
 
-            prig = GameObject.Instantiate(prefab, gameObject.transform);
-            prig.GetComponent<Text>().text = Utils.FormatTime(scores[i]);
+            cell = GameObject.Instantiate(prefab, gameObject.transform);
+            cell.GetComponent<Text>().text = Utils.FormatTime(scores[i]);
 
             string[] stat = stats[i].Split('#');
             foreach (int c in metaColumns)
             {
-                prig = GameObject.Instantiate(prefab, gameObject.transform);
-                prig.GetComponent<Text>().text = stat[c];
+                cell = GameObject.Instantiate(prefab, gameObject.transform);
+                cell.GetComponent<Text>().text = stat[c];
                 if (c == 0)
                 {
-                    prig.GetComponent<Text>().alignment = TextAnchor.MiddleLeft;
-                    prig.GetComponent<Text>().fontSize = 14;
+                    cell.GetComponent<Text>().alignment = TextAnchor.MiddleLeft;
+                    cell.GetComponent<Text>().fontSize = 14;
                 }
             }
         }
