@@ -36,9 +36,9 @@ public class Panel2Controller : GameLogicStub
         for (int i = 0; i < 1; i++) // only one
         {
             GameObject enemy = Instantiate(enemyPrefab);
-            Enemy ss = enemy.GetComponent<Enemy>();
-            ss.target = GameObject.FindGameObjectWithTag("Player");
-            ss.SetBehaviour(new EnemyBehaviour(ss));
+            Enemy enemyScript = enemy.GetComponent<Enemy>();
+            enemyScript.target = GameObject.FindGameObjectWithTag("Player");
+            enemyScript.SetBehaviour(new EnemyBehaviour(enemyScript));
         }
     }
 
