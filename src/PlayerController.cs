@@ -112,7 +112,7 @@ public class PlayerController : MonoBehaviour {
 		}
         else if (collision.collider.tag == "Collectible") {
             // The touched collider is a child; its parent is the whole pickup.
-            Destroy((collision.collider.transform.parent).gameObject);
+            Destroy(collision.collider.transform.parent.gameObject);
             collectSound.Play();
             nbBullet += bulletsByCollect;
             updateBulletCounter();

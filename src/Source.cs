@@ -60,8 +60,8 @@ public class Source : MonoBehaviour {
 
         // Pushes the spawn edge out by two thirds of the largest enemy sprite, more than half, so
         // each spawns fully outside the view.
-        camHalfX += (maxSize.x) / 1.5f;
-        camHalfY += (maxSize.y) / 1.5f;
+        camHalfX += maxSize.x / 1.5f;
+        camHalfY += maxSize.y / 1.5f;
 
 		for (int i = 0; i < ennemiesAtStart; i++)
 			generateOneEnemy();

@@ -14,8 +14,7 @@ public class Utils {
 
     public static string TimeNow()
     {
-        string dateAndTime = System.DateTime.Now.ToString("yyyy/M/d HH:mm");
-        return dateAndTime;
+        return System.DateTime.Now.ToString("yyyy/M/d HH:mm");
     }
 
     /// <summary>
